@@ -179,7 +179,7 @@ public class EnemyScripting : MonoBehaviour
     {
         if (Distance <= 2f)
         {
-            Anim.SetBool("toplayer", false);
+            Anim.SetBool("toPlayer", false);
             Anim.SetTrigger("combo");
             if (Sflag)
             {

@@ -47,7 +47,7 @@ public class GameManagerScript : MonoBehaviour
     public GameObject RewardPanel;
     public static bool RevivePressed;
     /// <summary>
-    /// Cleared elsewhere once the single revive is used; while false, Update hides the reward panel
+    /// Cleared by RewardVideo once the single revive is used; while false, Update hides the reward panel
     /// and schedules MissionFail.
     /// </summary>
     static public bool OneTimeRevive = true;
@@ -248,6 +248,7 @@ public class GameManagerScript : MonoBehaviour
     public void RewardVideo()
     {
         RevivePressed = true;
+        OneTimeRevive = false;
         IsRevived();
         AdsManager.Instance.Nativealargedestroy();
         AdsManager.Instance.HideBanner();

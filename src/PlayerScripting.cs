@@ -212,6 +212,13 @@ public class PlayerScripting : MonoBehaviour {
 		RedScreen.SetActive (true);
 	}
 
+	/// <summary>
+	/// Called by the Pick button: the item met in OnTriggerEnter is held from the next Update on.
+	/// </summary>
+	public void PickItem (){
+		Anim.SetBool ("hasDagger", true);
+	}
+
 	public void WinAnim (){
 		Anim.SetTrigger ("Win");
 	}
