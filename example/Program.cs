@@ -50,11 +50,14 @@ public static class Example
     {
         var words = line.Trim().Split(' ', 2);
         string said = null;
+        int loads = Engine.Loads;
         if (words[0] == "quit") Quit = true;
         else if (words[0] == "wait" && words.Length == 2) Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
         else if (words[0] == "walk" && words.Length == 2) said = Walk(words[1]);
         else if (words[0] == "volume" && words.Length == 2) said = SetVolume(float.Parse(words[1], CultureInfo.InvariantCulture));
         else if (words[0] != "") said = Click(line.Trim());
+        // A scene that loaded on the last frame starts before the screen is shown.
+        for (; loads != Engine.Loads; Engine.Frame()) loads = Engine.Loads;
         return (said == null ? "" : said + "\n") + Screen();
     }
 

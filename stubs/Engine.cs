@@ -16,6 +16,8 @@ namespace UnityEngine
         internal static readonly List<Component> components = new List<Component>();
         internal static readonly List<(float due, MonoBehaviour target, string method)> invokes = new List<(float, MonoBehaviour, string)>();
         internal static int? pendingLoad;
+        /// <summary>How many scene loads there have been.</summary>
+        public static int Loads { get; private set; }
 
         public static void Run(float seconds)
         {
@@ -64,6 +66,7 @@ namespace UnityEngine
             invokes.Clear();
             Physics.touching.Clear();
             Application.loadedLevel = index;
+            Loads++;
             SceneManager.scenes[index]();
             foreach (var root in objects.Where(o => o.transform.parent == null).ToArray()) root.Awaken();
         }

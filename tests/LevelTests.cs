@@ -21,7 +21,7 @@ public class LevelTests : Play
         Assert.True(Shown("Text1") && Shown("heropanel") && Shown("NextTut2") && !Shown("NextTut"));
         Assert.Contains("Text2: Walk to the weapon", Do("NextTut2"));
         Assert.Contains("Text3: Pick it up", Do("walk Pan"));
-        Assert.DoesNotContain("Text4", screen = Do("wait 0.1"));
+        Assert.DoesNotContain("Text4", Do("wait 0.1"));
         Assert.Contains("Text4: Fight!", Do("walk Enemy1"));
     }
 
@@ -122,7 +122,7 @@ public class LevelTests : Play
         Assert.Contains("TCoinsMC: 100", screen);
         Assert.Contains("TCashMC: 50", screen);
         Assert.Equal((100, 50, 1), (PlayerPrefs.GetInt("TotalCoins"), PlayerPrefs.GetInt("TotalCash"), PlayerPrefs.GetInt("Levels")));
-        screen = Do("Next", "wait 0.1");
+        screen = Do("Next");
         Assert.Contains("LevelSelectionPanel", screen);
         Assert.Contains("Level2 [button]", screen);
     }
@@ -154,7 +154,7 @@ public class LevelTests : Play
         screen = Do("wait 0.1");
         Assert.Contains("MissionFailPanel", screen);
         Assert.DoesNotContain("RewardPanel", Do("wait 6"));
-        screen = Do("Retry", "wait 0.1");
+        screen = Do("Retry");
         Assert.Equal(90, Hero.CPlayerHealth);
         Assert.DoesNotContain("MissionFailPanel", screen);
     }
@@ -194,7 +194,7 @@ public class LevelTests : Play
         Assert.Contains("MissionPausePanel", screen);
         Assert.Contains("music: stopped", screen);
         Assert.Contains("music: playing", Do("Resume"));
-        Do("Pause", "Retry", "wait 0.1");
+        Do("Pause", "Retry");
         Assert.False(Shown("MissionPausePanel"));
         Assert.Equal(1, Time.timeScale);
         Do("walk SBat", "Pick");
@@ -205,7 +205,7 @@ public class LevelTests : Play
         Assert.DoesNotContain("MissionCompletePanel", Do("wait 6"));
         Do("Resume");
         Assert.Contains("MissionCompletePanel", Do("wait 5"));
-        Do("Home", "wait 0.1");
+        Do("Home");
         Assert.True(Application.loadedLevel == 1 && Shown("MainMenuPanel"));
     }
 

@@ -32,7 +32,7 @@ public abstract class Play
         PlayerPrefs.SetInt("Levels", level - 1);
         PlayerPrefs.SetInt("WeaponIndex", weapon);
         Example.Start();
-        Do("Play", "Go", "Level" + level, "wait 2.1");
+        Do("Play", "Go", "Level" + level, "wait 2");
     }
 
     /// <summary>Waits in steps until the condition holds, for at most the given game seconds.</summary>
