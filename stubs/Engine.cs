@@ -72,7 +72,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the named method of a script, private ones too, as Unity sends its messages.</summary>
-        public static void Send(MonoBehaviour target, string method, params object[] args)
+        internal static void Send(MonoBehaviour target, string method, params object[] args)
         {
             var found = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .FirstOrDefault(m => m.Name == method && m.GetParameters().Length == args.Length);
