@@ -41,8 +41,10 @@ public static class Example
                 build();
             });
         Quit = false;
+        int loads = Engine.Loads;
         Application.LoadLevel(0);
-        Engine.Run(0.1f);
+        Engine.Frame();
+        Settle(loads);
         return Screen();
     }
 
@@ -56,9 +58,14 @@ public static class Example
         else if (words[0] == "walk" && words.Length == 2) said = Walk(words[1]);
         else if (words[0] == "volume" && words.Length == 2) said = SetVolume(float.Parse(words[1], CultureInfo.InvariantCulture));
         else if (words[0] != "") said = Click(line.Trim());
-        // A scene that loaded on the last frame starts before the screen is shown.
-        for (; loads != Engine.Loads; Engine.Frame()) loads = Engine.Loads;
+        Settle(loads);
         return (said == null ? "" : said + "\n") + Screen();
+    }
+
+    /// <summary>A scene that loaded on the last frame starts before the screen is shown.</summary>
+    static void Settle(int loads)
+    {
+        for (; loads != Engine.Loads; Engine.Frame()) loads = Engine.Loads;
     }
 
     static string Click(string name)

@@ -22,9 +22,11 @@ public abstract class Play
 
     protected static bool Shown(string name) => Engine.objects.Any(o => o.name == name && o.activeInHierarchy);
 
-    protected static float EnemyHealth(string name) => (float)typeof(EnemyScripting).GetField("CEnemyHealth", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Find(name).GetComponent<EnemyScripting>());
+    protected static float EnemyHealth(string name) => Enemy(name, "CEnemyHealth");
 
-    protected static float EnemyStamina(string name) => (float)typeof(EnemyScripting).GetField("CEnemyStamina", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Find(name).GetComponent<EnemyScripting>());
+    protected static float EnemyStamina(string name) => Enemy(name, "CEnemyStamina");
+
+    static float Enemy(string name, string field) => (float)typeof(EnemyScripting).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Find(name).GetComponent<EnemyScripting>());
 
     /// <summary>Opens the menu and chooses the level with the weapon saved as chosen.</summary>
     protected static void StartLevel(int level, int weapon = 0)
