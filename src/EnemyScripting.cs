@@ -78,11 +78,10 @@ public class EnemyScripting : MonoBehaviour
         {
             Anim.SetBool("isFight", false);
             EhasStamina = false;
-            if (!dead)
+            if (!dead && !IsInvoking("FullStamina"))
             {
-                // Invoke repeats every frame while stamina is at or below zero, so several
-                // FullStamina calls can be queued; each adds 1, so stamina may come back above
-                // zero before the three seconds of the first call pass.
+                // One FullStamina is queued at a time; it refills stamina three seconds after it
+                // ran out.
                 Invoke("FullStamina", 3f);
             }
         }
@@ -138,7 +137,7 @@ public class EnemyScripting : MonoBehaviour
 
     void FullStamina()
     {
-        CEnemyStamina += 1;
+        CEnemyStamina = TEnemyStamina;
         EhasStamina = true;
     }
 
@@ -192,7 +191,7 @@ public class EnemyScripting : MonoBehaviour
 
             print("yo");
         }
-        else {
+        else if (Distance > 15) {
             Anim.SetBool("isFight", false);
         }
     }

@@ -70,8 +70,8 @@ public class PlayerScripting : MonoBehaviour {
 		if (Anim.GetBool ("hasDagger") == false) {
 			isPunching = true;
 		}
-		// While stamina is at or below zero, fighting and both buttons stay off. Each queued
-		// FullStaminaP adds 1 after 3 seconds.
+		// While stamina is at or below zero, fighting and both buttons stay off. One FullStaminaP
+		// at a time refills it after 3 seconds.
 		if (CPlayerStamina <= 0) {
 			stopHit = true;
 			hasStamina = false;
@@ -80,7 +80,7 @@ public class PlayerScripting : MonoBehaviour {
 			KickButton.SetActive (false);
 			PunchButton.SetActive (false);
 
-			if (!dead) {
+			if (!dead && !IsInvoking ("FullStaminaP")) {
 				Invoke ("FullStaminaP", 3f);
 			}
 		}
@@ -190,6 +190,8 @@ public class PlayerScripting : MonoBehaviour {
 			public void Revived (){
 		CPlayerHealth = 90;
 		waste = false;
+		dead = false;
+		hasStamina = true;
 			Anim.SetBool ("Revive", true);
 		Anim.SetBool ("isFight", true);
 		Anim.SetBool ("isDead", false);
@@ -233,7 +235,7 @@ public class PlayerScripting : MonoBehaviour {
 	}
 
 	void FullStaminaP (){
-		CPlayerStamina += 1;
+		CPlayerStamina = TPlayerStamina;
 		hasStamina = true;
 	}
 

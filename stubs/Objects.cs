@@ -68,6 +68,8 @@ namespace UnityEngine
         /// <summary>Calls the named method, private ones too, after the given seconds of scaled time.</summary>
         public void Invoke(string methodName, float time) => Engine.invokes.Add((Time.time + time, this, methodName));
 
+        public bool IsInvoking(string methodName) => Engine.invokes.Any(i => i.target == this && i.method == methodName);
+
         public static void print(object message) => Debug.Log(message);
     }
 

@@ -44,6 +44,9 @@ public class LevelTests : Play
         Do("wait 1");
         Assert.False(enemy.isLooking);
         Assert.True(Shown("Marker"));
+        Find("Player").transform.position = new Vector3(0, 0, 8);
+        Do("wait 0.1");
+        Assert.True(enemy.isLooking && enemy.GetComponent<Animator>().GetBool("isFight"));
         Do("walk Enemy1");
         Assert.True(enemy.isLooking);
         Assert.False(Shown("Marker"));
@@ -58,6 +61,8 @@ public class LevelTests : Play
         Assert.Equal(health, Hero.CPlayerHealth);
         Do("wait 0.2");
         Assert.True(EnemyStamina("Enemy1") > 0 && EnemyScripting.EhasStamina);
+        Do("wait 1");
+        Assert.InRange(EnemyStamina("Enemy1"), 5, 9);
     }
 
     [Fact]
@@ -79,6 +84,8 @@ public class LevelTests : Play
         Assert.True(Hero.CPlayerStamina <= 0 && !Shown("Kick"));
         Do("wait 3.1");
         Assert.True(Shown("Punch") && Shown("Kick"));
+        Do("Punch", "wait 1");
+        Assert.InRange(Hero.CPlayerStamina, 5, 9);
     }
 
     [Theory]
@@ -150,6 +157,9 @@ public class LevelTests : Play
         Assert.Contains("music: playing", screen);
         Assert.DoesNotContain("RewardPanel", screen);
         Assert.DoesNotContain("RedScreen", screen);
+        WaitFor(() => { Do("Punch"); return !Shown("Punch"); }, 30);
+        Do("wait 3.1");
+        Assert.True(Shown("Punch"));
         WaitFor(() => GameManagerScript.PlayerDied, 200);
         screen = Do("wait 0.1");
         Assert.Contains("MissionFailPanel", screen);
