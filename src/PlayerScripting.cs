@@ -30,7 +30,7 @@ public class PlayerScripting : MonoBehaviour {
 	public GameObject Levels;
 	public bool hasStamina;
 
-	private bool waste;
+	private bool wasted;
 
 	public float duration = 1f;
 	public Color color0 = Color.red;
@@ -45,7 +45,7 @@ public class PlayerScripting : MonoBehaviour {
 		CPlayerHealth = TPlayerHealth;
 		CPlayerStamina = TPlayerStamina;
 		Enemies=GameObject.FindGameObjectsWithTag ("Enemy");
-		waste = false;
+		wasted = false;
 		isPunching = false;
 		hasKnife = false;
 		hasHammer = false;
@@ -154,13 +154,13 @@ public class PlayerScripting : MonoBehaviour {
 		if (GameManagerScript.RevivePressed) {
 			RedScreen.SetActive (false);
 		}
-		if (waste) {
+		if (wasted) {
 			RedScreen.SetActive (true);
 		}
 		// This runs every frame while health is at or below zero, so RevivePressed keeps being
 		// cleared until Revived raises health.
 		if (CPlayerHealth <= 0) {
-			waste = true;
+			wasted = true;
 			Levels.GetComponent<AudioSource> ().Stop (); 
 			GetComponent<Rigidbody> ().isKinematic = true;
 			dead = true;
@@ -189,7 +189,7 @@ public class PlayerScripting : MonoBehaviour {
 			/// </summary>
 			public void Revived (){
 		CPlayerHealth = 90;
-		waste = false;
+		wasted = false;
 		dead = false;
 		hasStamina = true;
 			Anim.SetBool ("Revive", true);
