@@ -27,7 +27,7 @@ public class CarMovementScript : MonoBehaviour
 
 		// This distance is recomputed every frame. Once the car is within minDist, it stops moving
 		// and Wspeed is zeroed.
-		float dist = Vector3.Distance (this.gameObject.transform.position, waypoints.transform.position);
+		dist = Vector3.Distance (this.gameObject.transform.position, waypoints.transform.position);
 
         foreach (Transform wheel in wheels)
         {

@@ -52,7 +52,6 @@ public class GameManagerScript : MonoBehaviour
     /// </summary>
     static public bool OneTimeRevive = true;
     public bool Panel;
-    private float temp;
     /// <summary>
     /// Ensures the reward panel is scheduled only once per death.
     /// </summary>
