@@ -172,8 +172,7 @@ public class GUIScripting : MonoBehaviour
     }
     public void InvokeS2()
     {
-        // PlayS2 runs one second later on the unscaled-by-default Invoke timer, which stops if
-        // timeScale is 0.
+        // PlayS2 runs one second later on the scaled Invoke timer, which stops if timeScale is 0.
         Invoke("PlayS2", 1);
     }
     /// <summary>
